@@ -18,8 +18,8 @@ namespace torneTec.Veos.Common.Components.VeosAccess.Access
         /// Holds only VEOS or VEOS debug symbol sets whose major and minor version match an entry
         /// in compatibleVersions.
         /// </summary>
-        private IList<torneTec.SessionManagerInterfaces.IInstallationSet> allCompatibleVeosInstallationSets = new List<IInstallationSet>();
-        private IList<torneTec.SessionManagerInterfaces.IInstallationSet> allIncompatibleVeosInstallationSets = new List<IInstallationSet>();
+        private IList<IInstallationSet> allCompatibleVeosInstallationSets = new List<IInstallationSet>();
+        private IList<IInstallationSet> allIncompatibleVeosInstallationSets = new List<IInstallationSet>();
         /// <summary>
         /// Only major and minor are compared, so a 3.1.2 installation counts as 3.1.
         /// </summary>
